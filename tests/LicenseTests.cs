@@ -32,6 +32,9 @@ namespace Licensing.Tests {
 		}
 	}
 
+	/// <summary>
+	/// The key check, the serial and the helpers it is made with.
+	/// </summary>
 	public class KeyTests {
 		private static readonly Guid component = new Guid("6f1d3c52-2a4b-4e0f-9c7d-1b2e3f405162");
 
