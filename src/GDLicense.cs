@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.ComponentModel;
-using Microsoft.Win32;
 
 namespace Licensing {
 	/// <summary>

@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using System;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 
 namespace Licensing {
 	public class GDLicenseProvider : LicenseProvider {
